@@ -1,0 +1,132 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using NUnit.Framework;
+
+namespace AutoOperation2.Tests {
+	/// <summary>
+	/// 本物のAutoOperationを専用のSTAスレッドのApplication.Runで動かし、非公開メンバーへはリフレクションで触れる
+	/// </summary>
+	public class Ui {
+		public AutoOperation Form;
+
+		public static Ui Start() {
+			Ui ui = new Ui();
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Thread th = new Thread(() => {
+				ui.Form = new AutoOperation();
+				ui.Form.Shown += (s, e) => shown.Set();
+				Application.Run(ui.Form);
+			});
+			th.SetApartmentState(ApartmentState.STA);
+			th.IsBackground = true;
+			th.Start();
+			Assert.IsTrue(shown.WaitOne(30000), "window did not open");
+			return ui;
+		}
+
+		public void Close() {
+			Do(() => {
+				Call("InStopOperation");
+				Form.Close();
+			});
+		}
+
+		public void Do(Action a) {
+			Form.Invoke(a);
+		}
+
+		public T Do<T>(Func<T> f) {
+			return (T)Form.Invoke(f);
+		}
+
+		public T Get<T>(string name) {
+			return (T)typeof(AutoOperation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+		}
+
+		public void Set(string name, object value) {
+			typeof(AutoOperation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, value);
+		}
+
+		public object Call(string name, params object[] args) {
+			foreach(MethodInfo m in typeof(AutoOperation).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)) {
+				if(m.Name == name && m.GetParameters().Length == args.Length) {
+					return m.Invoke(Form, args);
+				}
+			}
+			throw new MissingMethodException(name);
+		}
+
+		// メニューやボタンをユーザーのクリックと同じく押す
+		public void Click(string item) {
+			Do(() => Get<ToolStripItem>(item).PerformClick());
+		}
+
+		public DataGridView Grid {
+			get { return Get<DataGridView>("dgv1"); }
+		}
+
+		public string Status {
+			get { return Do(() => Get<ToolStripStatusLabel>("statusLavel").Text); }
+		}
+
+		// 1行ずつタブ区切りの「操作 待機 回数 間隔 X Y データ タグ」を確定した編集としてセルへ入れる
+		public void Rows(params string[] lines) {
+			Do(() => {
+				for(int r = 0; r < lines.Length; r++) {
+					if(Grid.Rows[r].IsNewRow) {
+						Grid.Rows.Add();
+					}
+					string[] f = lines[r].Split('\t');
+					for(int c = 0; c < f.Length; c++) {
+						Grid.Rows[r].Cells[c].Value = f[c];
+					}
+				}
+			});
+		}
+
+		public string Cell(int row, int column) {
+			return Do(() => Convert.ToString(Grid.Rows[row].Cells[column].Value));
+		}
+
+		public Color Back(int row, int column) {
+			return Do(() => Grid.Rows[row].Cells[column].Style.BackColor);
+		}
+
+		public bool Running {
+			get { return Do(() => !Get<ToolStripButton>("startButton").Enabled || Get<Thread>("proc").IsAlive); }
+		}
+
+		// 行を入れて処理開始し、終わるまで待つ
+		public void Run(params string[] lines) {
+			Rows(lines);
+			Click("startButton");
+			Until(() => !Running, "the run to end");
+		}
+
+		public static void Until(Func<bool> done, string what, int ms = 15000) {
+			for(DateTime end = DateTime.Now.AddMilliseconds(ms); !done(); Thread.Sleep(20)) {
+				if(DateTime.Now > end) {
+					Assert.Fail("timed out waiting for " + what);
+				}
+			}
+		}
+	}
+
+	// テストごとに新しいウインドウを開いて閉じる
+	public class FormTest {
+		protected Ui ui;
+
+		[SetUp]
+		public void Open() {
+			ui = Ui.Start();
+		}
+
+		[TearDown]
+		public void Shut() {
+			ui.Close();
+		}
+	}
+}
