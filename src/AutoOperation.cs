@@ -1550,6 +1550,8 @@ namespace AutoOperation2 {
 			this.dgv1.DataError += new DataGridViewDataErrorEventHandler(GridValueError);
 			this.dgv1.CellValueChanged += new DataGridViewCellEventHandler(GridValidateHead);
 			this.dgv1.DefaultValuesNeeded += new DataGridViewRowEventHandler(DefaultValueSet);
+			// Monoは新規行に入った時にDefaultValuesNeededではなくUserAddedRowを発生させる
+			this.dgv1.UserAddedRow += new DataGridViewRowEventHandler(DefaultValueSet);
 
 			// グリッドの1行目初期化処理
 			using(DataGridViewRow row = dgv1.Rows[0]) {
@@ -1622,6 +1624,7 @@ namespace AutoOperation2 {
 		private void DefaultValueSet(object sender, DataGridViewRowEventArgs e) {
 			// Skipped during bulk updates so that inserted or loaded rows keep their own values.
 			if(!rowUpdating) {
+				rowUpdating = true;
 				e.Row.Cells[operation.Index].Value = "";
 				e.Row.Cells[waittime.Index].Value = 1000;
 				e.Row.Cells[counter.Index].Value = 1;
@@ -1631,6 +1634,7 @@ namespace AutoOperation2 {
 				e.Row.Cells[data.Index].Value = "";
 				e.Row.Cells[tag.Index].Value = "-";
 				e.Row.Cells[status.Index].Value = "";
+				rowUpdating = false;
 				InColorOperation(e.Row.Index, "");
 			}
 		}
@@ -1646,6 +1650,17 @@ namespace AutoOperation2 {
 			if(e.ColumnIndex == status.Index) {
 				return;
 			}
+			// Monoでは新規行の値は行が確定するまで読めないので、確定後に検証する
+			if(dgv1.Rows[e.RowIndex].IsNewRow) {
+				this.BeginInvoke((MethodInvoker)delegate {
+					if(e.RowIndex < dgv1.NewRowIndex) {
+						GridValidateHead(sender, e);
+					}
+				});
+				return;
+			}
+			// 自分で書き戻した値で再度呼ばれないようにする
+			rowUpdating = true;
 
 			// ヌル化チェック
 			if(e.ColumnIndex == operation.Index) {
@@ -1742,6 +1757,7 @@ namespace AutoOperation2 {
 					dgv1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "-";
 				}
 			}
+			rowUpdating = false;
 
 			// 処理に合わせて行の色を更新
 			InColorOperation(e.RowIndex);
