@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -104,6 +105,26 @@ namespace AutoOperation2.Tests {
 			Rows(lines);
 			Click("startButton");
 			Until(() => !Running, "the run to end");
+		}
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XDefaultRootWindow(IntPtr display);
+		[DllImport("libX11.so.6")]
+		static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int count);
+		[DllImport("libX11.so.6")]
+		static extern int XCloseDisplay(IntPtr display);
+
+		// ウィンドウマネージャーがユーザーの選んだウインドウをアクティブにする時と同じく_NET_ACTIVE_WINDOWを設定する
+		public static void Activate(Form window) {
+			IntPtr id = (IntPtr)window.Invoke((Func<IntPtr>)(() => window.Handle));
+			IntPtr display = XOpenDisplay(IntPtr.Zero);
+			XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, ref id, 1);
+			XCloseDisplay(display);
+			Until(() => (bool)window.Invoke((Func<bool>)(() => System.Windows.Forms.Form.ActiveForm == window)), "the window to become active");
 		}
 
 		public static void Until(Func<bool> done, string what, int ms = 15000) {
