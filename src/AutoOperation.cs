@@ -2524,7 +2524,10 @@ namespace AutoOperation2 {
 				this.ResumeLayout(true);
 			}
 			else if(sender.Equals(notifyIcon1) || sender.Equals(menuWindowOpen)) {
+				// Monoは最小化のまま表示する時にもSizeChangedを起こすので、その間は隠さない
+				this.SizeChanged -= new EventHandler(FormSizeChanged);
 				this.Show();
+				this.SizeChanged += new EventHandler(FormSizeChanged);
 				if(this.WindowState == FormWindowState.Minimized) {
 					this.WindowState = FormWindowState.Normal;
 				}
