@@ -49,5 +49,105 @@ namespace AutoOperation2.Tests {
 			ui.Rows("キー入力\t1\t1\t1\t0\t0\tabc");
 			Assert.AreEqual(Color.White, ui.Back(0, 6));
 		}
+
+		// 1列目をカレントにし、2行以上なら行ごと選択する
+		void Select(params int[] rows) {
+			ui.Do(() => {
+				ui.Grid.CurrentCell = ui.Grid.Rows[rows[0]].Cells[0];
+				ui.Grid.ClearSelection();
+				foreach(int r in rows) {
+					ui.Grid.Rows[r].Selected = rows.Length > 1;
+				}
+			});
+		}
+
+		// 待機時間列を上から並べる
+		string Waits() {
+			return ui.Do(() => {
+				string waits = "";
+				for(int r = 0; r < ui.Grid.RowCount - 1; r++) {
+					waits += ui.Grid.Rows[r].Cells[1].Value + ",";
+				}
+				return waits;
+			});
+		}
+
+		[Test]
+		public void InsertAndRemoveAsManyRowsAsSelected() {
+			ui.Rows("待機\t11", "待機\t22", "待機\t33");
+			Select(1);
+			ui.Click("menuInsert");
+			Assert.AreEqual("11,,22,33,", Waits());
+			Select(3, 2);
+			ui.Click("menuInsert");
+			Assert.AreEqual("11,,,,22,33,", Waits());
+			Select(1, 2, 3);
+			ui.Click("menuRemove");
+			Assert.AreEqual("11,22,33,", Waits());
+			Select(1);
+			ui.Click("menuRemove");
+			Assert.AreEqual("11,33,", Waits());
+		}
+
+		[Test]
+		public void CopiedRowsPasteAboveTheCurrentRow() {
+			ui.Rows("待機\t11\t2\t3\t4\t5\t\tA", "キー入力\t22\t1\t1\t0\t0\tabc", "待機\t33");
+			Select(1, 0);
+			ui.Click("menuCopy");
+			Assert.AreEqual("待機\t11\t2\t3\t4\t5\t\tA\t\nキー入力\t22\t1\t1\t0\t0\tabc\t\t\n", ui.Do(() => Clipboard.GetText()));
+			Assert.AreEqual("2行コピーしました。", ui.Status);
+			Select(2);
+			ui.Click("menuPaste");
+			Assert.AreEqual("11,22,11,22,33,", Waits());
+			for(int c = 0; c < 8; c++) {
+				Assert.AreEqual(ui.Cell(1, c), ui.Cell(3, c));
+			}
+			Assert.AreEqual(Color.LightGray, ui.Back(2, 6));
+		}
+
+		[Test]
+		public void SaveNewAndOpenBringTheRowsBack() {
+			string path = Path.GetTempFileName();
+			try {
+				ui.Rows("キー入力\t11\t2\t3\t4\t5\tabc\tA", "スクリーンショット\t22\t1\t1\t-4\t0\tshot", "\t1\t1\t1\t9\t8");
+				ui.Set("fileName", path);
+				ui.Click("fileOverwriteToolStripMenuItem");
+				Ui.Until(() => new FileInfo(path).Length > 0, "the file to be saved");
+				string xml = File.ReadAllText(path);
+				StringAssert.Contains("<ArrayOfOperationElement", xml);
+				StringAssert.Contains("<Key>2</Key>", xml);
+				StringAssert.Contains("<Dim_x>-4</Dim_x>", xml);
+				ui.Click("newFileToolStripMenuItem");
+				Assert.AreEqual(1, ui.Do(() => ui.Grid.RowCount));
+				OpenWithDialog(path);
+				Ui.Until(() => ui.Do(() => ui.Grid.RowCount) == 4, "the rows to be read");
+				string[] rows = {"キー入力,11,2,3,4,5,abc,A,", "スクリーンショット,22,1,1,-4,0,shot,-,", ",1,1,1,9,8,,-,"};
+				for(int r = 0; r < 3; r++) {
+					string row = "";
+					for(int c = 0; c < 8; c++) {
+						row += ui.Cell(r, c) + ",";
+					}
+					Assert.AreEqual(rows[r], row);
+				}
+				Assert.AreEqual(Color.LightGray, ui.Back(0, 4));
+				Assert.AreEqual(Color.White, ui.Back(2, 4));
+				File.WriteAllText(path, "not xml");
+				OpenWithDialog(path);
+				Ui.Until(() => ui.Status.StartsWith("ファイルを読み込めませんでした。"), "the error message");
+			}
+			finally {
+				File.Delete(path);
+			}
+		}
+
+		// 開くダイアログにファイル名を打ち込んで開く
+		void OpenWithDialog(string path) {
+			ui.Click("fileOpenToolStripMenuItem");
+			Form dialog = null;
+			Ui.Until(() => (dialog = ui.Do(() => Application.OpenForms[Application.OpenForms.Count - 1])) != ui.Form, "the open dialog");
+			ui.Do(() => Cursor.Position = dialog.PointToScreen(new Point(dialog.Width / 2, dialog.Height / 2)));
+			System.Diagnostics.Process.Start("xdotool", "type --delay 20 '" + path + "'").WaitForExit();
+			System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit();
+		}
 	}
 }
