@@ -30,7 +30,7 @@ namespace AutoOperation2.Tests {
 
 		public void Close() {
 			Do(() => {
-				Call("InStopOperation");
+				typeof(AutoOperation).GetMethod("InStopOperation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, null);
 				Form.Close();
 			});
 		}
@@ -43,21 +43,16 @@ namespace AutoOperation2.Tests {
 			return (T)Form.Invoke(f);
 		}
 
+		static FieldInfo Field(string name) {
+			return typeof(AutoOperation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+		}
+
 		public T Get<T>(string name) {
-			return (T)typeof(AutoOperation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+			return (T)Field(name).GetValue(Form);
 		}
 
 		public void Set(string name, object value) {
-			typeof(AutoOperation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, value);
-		}
-
-		public object Call(string name, params object[] args) {
-			foreach(MethodInfo m in typeof(AutoOperation).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)) {
-				if(m.Name == name && m.GetParameters().Length == args.Length) {
-					return m.Invoke(Form, args);
-				}
-			}
-			throw new MissingMethodException(name);
+			Field(name).SetValue(Form, value);
 		}
 
 		// メニューやボタンをユーザーのクリックと同じく押す
