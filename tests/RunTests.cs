@@ -79,7 +79,10 @@ namespace AutoOperation2.Tests {
 
 		[Test]
 		public void RunProgramCountsOrFails() {
-			ui.Run("プログラム起動\t1\t2\t1\t0\t0\t/bin/true");
+			// 起動した時にまだ動いているプログラム(すぐ終わるとWaitForInputIdleが例外になる)
+			File.WriteAllText(dir + "/p", "#!/bin/sh\nsleep 2\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + dir + "/p").WaitForExit();
+			ui.Run("プログラム起動\t1\t2\t1\t0\t0\t" + dir + "/p");
 			Assert.AreEqual("2", ui.Cell(0, 8));
 			ui.Run("プログラム起動\t1\t1\t1\t0\t0\t" + dir + "/none", "待機\t1");
 			Assert.AreEqual("起動失敗", ui.Cell(0, 8));

@@ -18,7 +18,8 @@ namespace AutoOperation2.Tests {
 			ManualResetEvent shown = new ManualResetEvent(false);
 			Thread th = new Thread(() => {
 				ui.Form = new AutoOperation();
-				ui.Form.Shown += (s, e) => shown.Set();
+				// ウインドウが描かれてから始める
+				ui.Get<MenuStrip>("menuStrip1").Paint += (s, e) => shown.Set();
 				Application.Run(ui.Form);
 			});
 			th.SetApartmentState(ApartmentState.STA);
