@@ -108,6 +108,27 @@ int64_t GetWindowRect(void *hwnd, RECT *rect) {
 	return 1;
 }
 
+/* The first window at or below w that has a title (under a window manager, w is its frame and this is the
+ * application window inside it); otherwise where there is none. */
+static Window titled(Display *dpy, Window w, Window otherwise) {
+	Window root, parent, *children, found = None;
+	unsigned int i, n;
+	XTextProperty prop;
+	if(XGetWMName(dpy, w, &prop)) {
+		XFree(prop.value);
+		return w;
+	}
+	if(XQueryTree(dpy, w, &root, &parent, &children, &n)) {
+		for(i = 0; i < n && found == None; i++) {
+			found = titled(dpy, children[i], None);
+		}
+		if(children) {
+			XFree(children);
+		}
+	}
+	return found != None ? found : otherwise;
+}
+
 int32_t GetWindowText(void *hwnd, char *text, int32_t count) {
 	Display *dpy = display();
 	XTextProperty prop;
@@ -117,7 +138,7 @@ int32_t GetWindowText(void *hwnd, char *text, int32_t count) {
 		return 0;
 	}
 	text[0] = '\0';
-	if(!dpy || !hwnd || !XGetWMName(dpy, (Window)(uintptr_t)hwnd, &prop)) {
+	if(!dpy || !hwnd || !XGetWMName(dpy, titled(dpy, (Window)(uintptr_t)hwnd, (Window)(uintptr_t)hwnd), &prop)) {
 		return 0;
 	}
 	if(Xutf8TextPropertyToTextList(dpy, &prop, &list, &n) >= Success && n > 0) {
@@ -135,10 +156,17 @@ int32_t GetWindowText(void *hwnd, char *text, int32_t count) {
 
 int32_t MoveWindow(void *hwnd, int32_t x, int32_t y, int32_t width, int32_t height, int32_t repaint) {
 	Display *dpy = display();
+	XWindowAttributes outer, inner;
+	Window app;
 	if(!dpy || !hwnd || width < 1 || height < 1) {
 		return 0;
 	}
-	XMoveResizeWindow(dpy, (Window)(uintptr_t)hwnd, x, y, width, height);
+	/* A window manager takes a move from the application window inside its frame, with that window's size:
+	 * the frame's edges come off the size asked for. With no window manager, app is hwnd itself. */
+	app = titled(dpy, (Window)(uintptr_t)hwnd, (Window)(uintptr_t)hwnd);
+	XGetWindowAttributes(dpy, (Window)(uintptr_t)hwnd, &outer);
+	XGetWindowAttributes(dpy, app, &inner);
+	XMoveResizeWindow(dpy, app, x, y, width - outer.width + inner.width, height - outer.height + inner.height);
 	XFlush(dpy);
 	return 1;
 }

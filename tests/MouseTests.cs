@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -38,13 +39,23 @@ namespace AutoOperation2.Tests {
 		}
 
 		[Test]
-		public void WindowMoveKeepsTheSize() {
-			Size size = ui.Do(() => ui.Form.Size);
-			ui.Do(() => Cursor.Position = ui.Form.PointToScreen(new Point(size.Width / 2, 10)));
-			ui.Run("ウインドウ移動\t1\t1\t1\t200\t150");
-			Ui.Until(() => ui.Do(() => ui.Form.Location) == new Point(200, 150), "the window to move");
-			Assert.AreEqual(size, ui.Do(() => ui.Form.Size));
-			StringAssert.IsMatch(@"^Auto Operation Width:\d+, Height:\d+$", ui.Cell(0, 8));
+		public void WindowMoveKeepsTheSizeAndTellsTheTitle() {
+			// 動かすのはウィンドウマネージャーの枠なので、このテストの間だけopenboxを動かす
+			Ui.WindowManager(() => {
+				// ユーザーが選んだ時と同じくウィンドウマネージャーにアクティブにさせ、入力フォーカスが移るまで待つ
+				Ui.Until(() => {
+					ProcessStartInfo activate = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^Auto Operation$\" windowactivate --sync getwindowfocus getwindowname");
+					activate.UseShellExecute = false;
+					activate.RedirectStandardOutput = true;
+					activate.RedirectStandardError = true;
+					return Process.Start(activate).StandardOutput.ReadToEnd() == "Auto Operation\n";
+				}, "the window manager to activate the window");
+				Size size = ui.Do(() => ui.Form.Size);
+				ui.Run("ウインドウ移動\t1\t1\t1\t200\t150");
+				Ui.Until(() => ui.Do(() => ui.Form.Location) == new Point(200, 150), "the window to move");
+				Assert.AreEqual(size, ui.Do(() => ui.Form.Size));
+				StringAssert.IsMatch(@"^Auto Operation Width:\d+, Height:\d+$", ui.Cell(0, 8));
+			});
 		}
 	}
 }

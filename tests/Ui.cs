@@ -123,6 +123,18 @@ namespace AutoOperation2.Tests {
 			Until(() => (bool)window.Invoke((Func<bool>)(() => System.Windows.Forms.Form.ActiveForm == window)), "the window to become active");
 		}
 
+		// ウィンドウマネージャーの仕事を試す間だけopenboxを動かす
+		public static void WindowManager(Action test) {
+			System.Diagnostics.Process wm = System.Diagnostics.Process.Start("openbox");
+			try {
+				test();
+			}
+			finally {
+				wm.Kill();
+				wm.WaitForExit();
+			}
+		}
+
 		public static void Until(Func<bool> done, string what, int ms = 15000) {
 			for(DateTime end = DateTime.Now.AddMilliseconds(ms); !done(); Thread.Sleep(20)) {
 				if(DateTime.Now > end) {

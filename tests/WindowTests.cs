@@ -71,8 +71,7 @@ namespace AutoOperation2.Tests {
 		[Test]
 		public void MinimisedWindowHidesAndTrayBringsItBack() {
 			// 最小化はウィンドウマネージャーが行うので、このテストの間だけopenboxを動かす
-			Process wm = Process.Start("openbox");
-			try {
+			Ui.WindowManager(() => {
 				foreach(string open in new string[] {"OnDoubleClick", "menuWindowOpen"}) {
 					Ui.Until(() => Process.Start("xdotool", "search --onlyvisible --name \"^Auto Operation$\" windowminimize").WaitForExit(5000) && !ui.Do(() => ui.Form.Visible), "the window to hide");
 					if(open == "OnDoubleClick") {
@@ -84,11 +83,7 @@ namespace AutoOperation2.Tests {
 					}
 					Ui.Until(() => ui.Do(() => ui.Form.Visible && ui.Form.WindowState == FormWindowState.Normal), open);
 				}
-			}
-			finally {
-				wm.Kill();
-				wm.WaitForExit();
-			}
+			});
 		}
 	}
 
