@@ -49,6 +49,9 @@ namespace AutoOperation2 {
 		/// </summary>
 		private bool stopLoop;						// 処理終了中
 
+		private DataGridViewCell rightClickCell;		// 右クリック前のカレントセル
+		private DataGridViewRow[] rightClickRows;	// 右クリック前の選択行
+
 		private System.Threading.Thread proc;		// 処理スレッド
 		private System.Threading.Thread tray;		// トレイ表示アニメーションスレッド
 
@@ -1552,6 +1555,9 @@ namespace AutoOperation2 {
 			this.dgv1.DefaultValuesNeeded += new DataGridViewRowEventHandler(DefaultValueSet);
 			// Monoは新規行に入った時にDefaultValuesNeededではなくUserAddedRowを発生させる
 			this.dgv1.UserAddedRow += new DataGridViewRowEventHandler(DefaultValueSet);
+			// Monoは右クリックでもカレントセルと選択を変えるので、メニューを開く時に右クリック前へ戻す
+			this.dgv1.MouseDown += new MouseEventHandler(GridMouseDown);
+			dgvContext.Opening += new System.ComponentModel.CancelEventHandler(GridMenuOpening);
 
 			// グリッドの1行目初期化処理
 			using(DataGridViewRow row = dgv1.Rows[0]) {
@@ -1618,6 +1624,27 @@ namespace AutoOperation2 {
 			{
 				this.Hide();
 			}
+		}
+
+		// 右クリック前のカレントセルと選択行を覚える
+		private void GridMouseDown(object sender, MouseEventArgs e) {
+			if(e.Button == MouseButtons.Right) {
+				rightClickCell = dgv1.CurrentCell;
+				rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
+				dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+			}
+		}
+
+		// 行を選択して右クリックしたなら、カレントセルと選択行を右クリック前に戻す
+		private void GridMenuOpening(object sender, System.ComponentModel.CancelEventArgs e) {
+			if(rightClickRows != null && rightClickRows.Length > 0) {
+				dgv1.CurrentCell = rightClickCell;
+				dgv1.ClearSelection();
+				foreach(DataGridViewRow row in rightClickRows) {
+					row.Selected = true;
+				}
+			}
+			rightClickRows = null;
 		}
 
 		// 行入力中のエラー修正を妨害しない初期値

@@ -7,25 +7,17 @@ using NUnit.Framework;
 namespace AutoOperation2.Tests {
 	[TestFixture]
 	public class MouseTests:FormTest {
-		// コントロールの中央の画面座標を「X\tY」で返す
-		string Centre(Control c, Rectangle r) {
-			return ui.Do(() => {
-				Point p = c.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-				return p.X + "\t" + p.Y;
-			});
-		}
-
 		[Test]
 		public void ClickOpensTheFileMenu() {
 			ToolStripMenuItem file = ui.Get<ToolStripMenuItem>("fileToolStripMenuItem");
-			ui.Run("クリック\t1\t1\t1\t" + Centre(ui.Get<MenuStrip>("menuStrip1"), file.Bounds));
+			ui.Run("クリック\t1\t1\t1\t" + ui.Centre(ui.Get<MenuStrip>("menuStrip1"), file.Bounds));
 			Ui.Until(() => ui.Do(() => file.DropDown.Visible), "the file menu to open");
 			Assert.AreEqual("1", ui.Cell(0, 8));
 		}
 
 		[Test]
 		public void RightClickOpensTheGridMenu() {
-			ui.Run("右クリック\t1\t1\t1\t" + Centre(ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(6, 0, false))));
+			ui.Run("右クリック\t1\t1\t1\t" + ui.Centre(ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(6, 0, false))));
 			Ui.Until(() => ui.Do(() => ui.Grid.ContextMenuStrip.Visible), "the grid menu to open");
 			Assert.AreEqual("行を挿入", ui.Do(() => ui.Grid.ContextMenuStrip.Items[0].Text));
 		}
@@ -33,7 +25,7 @@ namespace AutoOperation2.Tests {
 		[Test]
 		public void DoubleClickCountsAtTheInterval() {
 			DateTime start = DateTime.Now;
-			ui.Run("ダブルクリック\t1\t3\t200\t" + Centre(ui.Form, ui.Do(() => ui.Get<StatusStrip>("statusStrip1").Bounds)));
+			ui.Run("ダブルクリック\t1\t3\t200\t" + ui.Centre(ui.Form, ui.Do(() => ui.Get<StatusStrip>("statusStrip1").Bounds)));
 			Assert.AreEqual("3", ui.Cell(0, 8));
 			Assert.GreaterOrEqual((DateTime.Now - start).TotalMilliseconds, 400);
 		}

@@ -84,6 +84,14 @@ namespace AutoOperation2.Tests {
 			});
 		}
 
+		// コントロールの中の矩形の中央の画面座標を「X\tY」で返す
+		public string Centre(Control c, Rectangle r) {
+			return Do(() => {
+				Point p = c.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+				return p.X + "\t" + p.Y;
+			});
+		}
+
 		public string Cell(int row, int column) {
 			return Do(() => Convert.ToString(Grid.Rows[row].Cells[column].Value));
 		}
