@@ -32,6 +32,8 @@ namespace AutoOperation2.Tests {
 		public void Close() {
 			Do(() => {
 				typeof(AutoOperation).GetMethod("InStopOperation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, null);
+				// プログラムは閉じるとプロセスごと終わるので、閉じたウインドウの座標表示もここで止める
+				Get<System.Timers.Timer>("cursorTimer").Stop();
 				Form.Close();
 			});
 		}
@@ -138,6 +140,8 @@ namespace AutoOperation2.Tests {
 				test();
 			}
 			finally {
+				// ポインターの下の枠が消えると、MonoのCursor.Positionは消えたウインドウを問い続けて止まるので、ポインターを外す
+				System.Diagnostics.Process.Start("xdotool", "mousemove 0 0").WaitForExit();
 				wm.Kill();
 				wm.WaitForExit();
 			}
