@@ -93,14 +93,13 @@ namespace AutoOperation2.Tests {
 		[Test]
 		public void CopiedRowsPasteAboveTheCurrentRow() {
 			ui.Rows("待機\t11\t2\t3\t4\t5\t\tA", "キー入力\t22\t1\t1\t0\t0\tabc", "待機\t33");
-			// 2行を選び、その1行のセルを右クリックしてメニューから選択行をコピーを押す
+			// 2行を選び、その1行のセルをユーザーと同じく右クリックして、開いたメニューの選択行をコピーを押す
 			Select(1, 0);
-			Press("3", ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(2, 0, false)));
-			ContextMenuStrip menu = ui.Grid.ContextMenuStrip;
-			Ui.Until(() => ui.Do(() => menu.Visible), "the grid menu to open");
-			Press("1", menu, ui.Do(() => ui.Get<ToolStripItem>("menuCopy").Bounds));
-			Ui.Until(() => ui.Status == "2行コピーしました。", "the rows to be copied");
+			Process.Start("xdotool", "mousemove " + ui.Centre(ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(2, 0, false))).Replace('\t', ' ') + " click 3").WaitForExit();
+			Ui.Until(() => ui.Do(() => ui.Grid.ContextMenuStrip.Visible), "the grid menu to open");
+			ui.Click("menuCopy");
 			Assert.AreEqual("待機\t11\t2\t3\t4\t5\t\tA\t\nキー入力\t22\t1\t1\t0\t0\tabc\t\t\n", ui.Do(() => Clipboard.GetText()));
+			Assert.AreEqual("2行コピーしました。", ui.Status);
 			Select(2);
 			ui.Click("menuPaste");
 			Assert.AreEqual("11,22,11,22,33,", Waits());
@@ -143,11 +142,6 @@ namespace AutoOperation2.Tests {
 			finally {
 				File.Delete(path);
 			}
-		}
-
-		// ユーザーと同じくxdotoolでクリックする
-		void Press(string button, Control c, Rectangle r) {
-			Process.Start("xdotool", "mousemove " + ui.Centre(c, r).Replace('\t', ' ') + " click " + button).WaitForExit();
 		}
 
 		// 開くダイアログにファイル名を打ち込んで開く
