@@ -1793,7 +1793,18 @@ namespace AutoOperation2 {
 		// カーソル座標の設定
 		private void CursorPoint(object sender, ElapsedEventArgs e) {
 			// Runs on the timer's thread-pool thread.
-			UpdateStatus("座標 X=" + Cursor.Position.X.ToString() + ", Y=" + Cursor.Position.Y.ToString());
+			String point = "座標 X=" + Cursor.Position.X.ToString() + ", Y=" + Cursor.Position.Y.ToString();
+			try {
+				// 座標を取る間にメッセージのため止められたなら、そのメッセージを上書きしない
+				this.Invoke(new D_UpdateStatus(InCursorPoint), new object[]{point});
+			}
+			catch(Exception) {
+			}
+		}
+		private void InCursorPoint(String point) {
+			if(cursorTimer.Enabled) {
+				InUpdateStatus(point);
+			}
 		}
 
 		#region スレッド外更新情報
