@@ -1557,6 +1557,7 @@ namespace AutoOperation2 {
 			this.dgv1.UserAddedRow += new DataGridViewRowEventHandler(DefaultValueSet);
 			// Monoは右クリックでもカレントセルと選択を変えるので、メニューを開く時に右クリック前へ戻す
 			this.dgv1.MouseDown += new MouseEventHandler(GridMouseDown);
+			this.dgv1.MouseUp += new MouseEventHandler(GridMouseUp);
 			dgvContext.Opening += new System.ComponentModel.CancelEventHandler(GridMenuOpening);
 
 			// グリッドの1行目初期化処理
@@ -1632,6 +1633,17 @@ namespace AutoOperation2 {
 				rightClickCell = dgv1.CurrentCell;
 				rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
 				dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+			}
+		}
+
+		// Monoは行ヘッダーのクリックでカレント行を変えないので、Windowsと同じくクリックした行をカレント行にする
+		private void GridMouseUp(object sender, MouseEventArgs e) {
+			DataGridView.HitTestInfo hit = dgv1.HitTest(e.X, e.Y);
+			if(e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && dgv1.CurrentCell != null) {
+				rightClickCell = dgv1[dgv1.CurrentCell.ColumnIndex, hit.RowIndex];
+				rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
+				dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+				GridMenuOpening(sender, null);
 			}
 		}
 

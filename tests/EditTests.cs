@@ -90,14 +90,27 @@ namespace AutoOperation2.Tests {
 			Assert.AreEqual("11,33,", Waits());
 		}
 
+		// セル(列-1は行ヘッダー)の中央へポインターを動かしてxdotoolの操作をする
+		void Mouse(int column, int row, string action) {
+			Process.Start("xdotool", "mousemove " + ui.Centre(ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(column, row, false))).Replace('\t', ' ') + " " + action).WaitForExit();
+		}
+
+		// 行ヘッダーをクリックし、シフトを押して次の行ヘッダーをクリックして、選んだ下の行のセルを右クリックし、開いたメニューの項目を押す
+		void HeaderSelect(int row, string item) {
+			Mouse(-1, row, "click 1");
+			Mouse(-1, row + 1, "keydown shift click 1 keyup shift");
+			Ui.Until(() => ui.Do(() => ui.Grid.SelectedRows.Count) == 2, "the rows to be selected");
+			Mouse(2, row + 1, "click 3");
+			Ui.Until(() => ui.Do(() => ui.Grid.ContextMenuStrip.Visible), "the grid menu to open");
+			ui.Click(item);
+		}
+
 		[Test]
 		public void CopiedRowsPasteAboveTheCurrentRow() {
 			ui.Rows("待機\t11\t2\t3\t4\t5\t\tA", "キー入力\t22\t1\t1\t0\t0\tabc", "待機\t33");
-			// 2行を選び、その1行のセルをユーザーと同じく右クリックして、開いたメニューの選択行をコピーを押す
-			Select(1, 0);
-			Process.Start("xdotool", "mousemove " + ui.Centre(ui.Grid, ui.Do(() => ui.Grid.GetCellDisplayRectangle(2, 0, false))).Replace('\t', ' ') + " click 3").WaitForExit();
-			Ui.Until(() => ui.Do(() => ui.Grid.ContextMenuStrip.Visible), "the grid menu to open");
-			ui.Click("menuCopy");
+			// カレントセルを3行目に置いたまま、ユーザーと同じく1・2行目を行ヘッダーで選んでコピーする
+			Select(2);
+			HeaderSelect(0, "menuCopy");
 			Assert.AreEqual("待機\t11\t2\t3\t4\t5\t\tA\t\nキー入力\t22\t1\t1\t0\t0\tabc\t\t\n", ui.Do(() => Clipboard.GetText()));
 			Assert.AreEqual("2行コピーしました。", ui.Status);
 			Select(2);
@@ -107,6 +120,10 @@ namespace AutoOperation2.Tests {
 				Assert.AreEqual(ui.Cell(1, c), ui.Cell(3, c));
 			}
 			Assert.AreEqual(Color.LightGray, ui.Back(2, 6));
+			// カレントセルを1行目に置いたまま、下の2行を行ヘッダーで選んで削除する
+			Select(0);
+			HeaderSelect(3, "menuRemove");
+			Assert.AreEqual("11,22,11,", Waits());
 		}
 
 		[Test]
