@@ -1627,12 +1627,17 @@ namespace AutoOperation2 {
 			}
 		}
 
+		// カレントにするセルと今の選択行を覚える
+		private void RememberSelection(DataGridViewCell cell) {
+			rightClickCell = cell;
+			rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
+			dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+		}
+
 		// 右クリック前のカレントセルと選択行を覚える
 		private void GridMouseDown(object sender, MouseEventArgs e) {
 			if(e.Button == MouseButtons.Right) {
-				rightClickCell = dgv1.CurrentCell;
-				rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
-				dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+				RememberSelection(dgv1.CurrentCell);
 			}
 		}
 
@@ -1640,9 +1645,7 @@ namespace AutoOperation2 {
 		private void GridMouseUp(object sender, MouseEventArgs e) {
 			DataGridView.HitTestInfo hit = dgv1.HitTest(e.X, e.Y);
 			if(e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && dgv1.CurrentCell != null) {
-				rightClickCell = dgv1[dgv1.CurrentCell.ColumnIndex, hit.RowIndex];
-				rightClickRows = new DataGridViewRow[dgv1.SelectedRows.Count];
-				dgv1.SelectedRows.CopyTo(rightClickRows, 0);
+				RememberSelection(dgv1[dgv1.CurrentCell.ColumnIndex, hit.RowIndex]);
 				GridMenuOpening(sender, null);
 			}
 		}
