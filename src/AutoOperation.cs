@@ -2185,11 +2185,11 @@ namespace AutoOperation2 {
 
 				// 画面の右下に座標の表示停止
 				cursorTimer.Stop();
-				using(System.IO.FileStream fs = new System.IO.FileStream(
-					fileName, System.IO.FileMode.Open)) {
-					System.Xml.Serialization.XmlSerializer serializer =
-						new System.Xml.Serialization.XmlSerializer(typeof(OperationElement[]));
-					try {
+				try {
+					using(System.IO.FileStream fs = new System.IO.FileStream(
+						fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read)) {
+						System.Xml.Serialization.XmlSerializer serializer =
+							new System.Xml.Serialization.XmlSerializer(typeof(OperationElement[]));
 						OperationElement[] operationList = (OperationElement[])serializer.Deserialize(fs);
 						// Called on the UI thread, where Invoke runs synchronously. Each element's
 						// Key is used as its row index, so the keys must run 0..n-1.
@@ -2217,15 +2217,15 @@ namespace AutoOperation2 {
 							UpdateStatus(i + " / " + operationList.Length);
 						}
 					}
-					catch(Exception ex) {
-						// This runs on the UI thread, so the window stays frozen for 5 s while the
-						// message shows.
-						UpdateStatus("ファイルを読み込めませんでした。" + ex.Message);
-						// メッセージを見せるため待機
-						Thread.Sleep(5000);
-					}
-					// 画面上の描画を再開
 				}
+				catch(Exception ex) {
+					// This runs on the UI thread, so the window stays frozen for 5 s while the
+					// message shows.
+					UpdateStatus("ファイルを読み込めませんでした。" + ex.Message);
+					// メッセージを見せるため待機
+					Thread.Sleep(5000);
+				}
+				// 画面上の描画を再開
 				cursorTimer.Start();
 				dgv1.ResumeLayout(true);
 			}

@@ -140,8 +140,11 @@ namespace AutoOperation2.Tests {
 				StringAssert.Contains("<Dim_x>-4</Dim_x>", xml);
 				ui.Click("newFileToolStripMenuItem");
 				Assert.AreEqual(1, ui.Do(() => ui.Grid.RowCount));
-				OpenWithDialog(path);
-				Ui.Until(() => ui.Do(() => ui.Grid.RowCount) == 4, "the rows to be read");
+				// 読むだけなので、ほかのプログラムが読んでいるファイルも開ける
+				using(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+					OpenWithDialog(path);
+					Ui.Until(() => ui.Do(() => ui.Grid.RowCount) == 4, "the rows to be read");
+				}
 				string[] rows = {"キー入力,11,2,3,4,5,abc,A,", "スクリーンショット,22,1,1,-4,0,shot,-,", ",1,1,1,9,8,,-,"};
 				for(int r = 0; r < 3; r++) {
 					string row = "";
@@ -155,6 +158,11 @@ namespace AutoOperation2.Tests {
 				File.WriteAllText(path, "not xml");
 				OpenWithDialog(path);
 				Ui.Until(() => ui.Status.StartsWith("ファイルを読み込めませんでした。"), "the error message");
+				// 読めないファイルは落ちずに知らせる
+				using(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None)) {
+					OpenWithDialog(path);
+					Ui.Until(() => ui.Status.StartsWith("ファイルを読み込めませんでした。") && ui.Status.Contains(path), "the open error");
+				}
 			}
 			finally {
 				File.Delete(path);
