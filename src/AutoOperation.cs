@@ -2284,10 +2284,15 @@ namespace AutoOperation2 {
 
 				System.Xml.Serialization.XmlSerializer serializer =
 					new System.Xml.Serialization.XmlSerializer(typeof(OperationElement[]));
-				using(System.IO.FileStream fs = new System.IO.FileStream(
-					fileName, System.IO.FileMode.Create)) {
-					// FileMode.Create truncates an existing file.
-					serializer.Serialize(fs, operationList);
+				try {
+					using(System.IO.FileStream fs = new System.IO.FileStream(
+						fileName, System.IO.FileMode.Create)) {
+						// FileMode.Create truncates an existing file.
+						serializer.Serialize(fs, operationList);
+					}
+				}
+				catch(Exception ex) {
+					ShortMessage("ファイルを保存できませんでした。" + ex.Message);
 				}
 			}
 		}

@@ -132,6 +132,11 @@ namespace AutoOperation2.Tests {
 			try {
 				ui.Rows("キー入力\t11\t2\t3\t4\t5\tabc\tA", "スクリーンショット\t22\t1\t1\t-4\t0\tshot", "\t1\t1\t1\t9\t8");
 				ui.Set("fileName", path);
+				// 読んでいるプログラムがあると保存できないが、落ちずに知らせる
+				using(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+					ui.Click("fileOverwriteToolStripMenuItem");
+					Ui.Until(() => ui.Status.StartsWith("ファイルを保存できませんでした。"), "the save error");
+				}
 				ui.Click("fileOverwriteToolStripMenuItem");
 				Ui.Until(() => new FileInfo(path).Length > 0, "the file to be saved");
 				string xml = File.ReadAllText(path);
