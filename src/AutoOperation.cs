@@ -1328,7 +1328,17 @@ namespace AutoOperation2 {
 			}
 
 			// ファイル比較とジャンプ
-			if(FileCompare(compFiles[0], compFiles[1])) {
+			bool same;
+			try {
+				same = FileCompare(compFiles[0], compFiles[1]);
+			}
+			catch(Exception ex) {
+				stopLoop = true;
+				SetGrid(rowIndex, status.Index, "読取失敗 " + ex.Message);
+				SetColor(rowIndex, this.data.Index, Color.LightPink);
+				return dgv1.RowCount - 1;
+			}
+			if(same) {
 				SetGrid(rowIndex, status.Index, "True");
 				return SearchTag(compFiles[2]);
 			}
@@ -1345,15 +1355,14 @@ namespace AutoOperation2 {
 			MD5 hasher = MD5.Create();
 
 			// ファイルを読み、バイト配列を生成する
-			FileStream fileStream;
 			byte[] hashBytes1, hashBytes2;
-			fileStream = new FileStream(file_path1, FileMode.Open);
-			hashBytes1 = hasher.ComputeHash(fileStream);
-			fileStream.Close();
+			using(FileStream fileStream = new FileStream(file_path1, FileMode.Open, FileAccess.Read)) {
+				hashBytes1 = hasher.ComputeHash(fileStream);
+			}
 
-			fileStream = new FileStream(file_path2, FileMode.Open);
-			hashBytes2 = hasher.ComputeHash(fileStream);
-			fileStream.Close();
+			using(FileStream fileStream = new FileStream(file_path2, FileMode.Open, FileAccess.Read)) {
+				hashBytes2 = hasher.ComputeHash(fileStream);
+			}
 
 			for(int i = 0; i < hashBytes1.Length; i++) {
 				if(hashBytes1[i] != hashBytes2[i]) {

@@ -163,19 +163,29 @@ namespace AutoOperation2.Tests {
 			File.WriteAllText(dir + "/b", "x");
 			File.WriteAllText(dir + "/c", "y");
 			string a = dir + "/a;";
-			ui.Run(
-				"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/b;S;D",
-				"待機\t1\t1\t1\t0\t0\t\tD",
-				"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/c;S2;D2\tS",
-				"待機\t1\t1\t1\t0\t0\t\tS2",
-				"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/none;S;D\tD2",
-				"待機\t1");
+			// ほかのプログラムが読んでいるファイルも比べられる
+			using(new FileStream(dir + "/b", FileMode.Open, FileAccess.Read, FileShare.Read)) {
+				ui.Run(
+					"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/b;S;D",
+					"待機\t1\t1\t1\t0\t0\t\tD",
+					"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/c;S2;D2\tS",
+					"待機\t1\t1\t1\t0\t0\t\tS2",
+					"ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/none;S;D\tD2",
+					"待機\t1");
+			}
 			Assert.AreEqual("True", ui.Cell(0, 8));
 			Assert.AreEqual("", ui.Cell(1, 8));
 			Assert.AreEqual("False", ui.Cell(2, 8));
 			Assert.AreEqual("", ui.Cell(3, 8));
 			Assert.AreEqual("ファイルが見つかりません。'" + dir + "/none'", ui.Cell(4, 8));
 			Assert.AreEqual("", ui.Cell(5, 8));
+			// 読めないファイルは読取失敗で止まる
+			using(new FileStream(dir + "/c", FileMode.Open, FileAccess.Read, FileShare.None)) {
+				ui.Run("ファイル比較\t1\t1\t1\t0\t0\t" + a + dir + "/c;S;D", "待機\t1");
+			}
+			StringAssert.StartsWith("読取失敗 ", ui.Cell(0, 8));
+			Assert.AreEqual(Color.LightPink, ui.Back(0, 6));
+			Assert.AreEqual("", ui.Cell(1, 8));
 		}
 	}
 }
