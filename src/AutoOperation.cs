@@ -873,7 +873,7 @@ namespace AutoOperation2 {
 			}
 			catch(Exception) {
 				SetGrid(rowIndex, status.Index, "起動失敗");
-				dgv1.Rows[rowIndex].Cells[this.data.Index].Style.BackColor = Color.LightPink;
+				SetColor(rowIndex, this.data.Index, Color.LightPink);
 				stopLoop = true;
 			}
 		}
@@ -969,6 +969,7 @@ namespace AutoOperation2 {
 				SetColor(rowIndex, status.Index, Color.LightPink);
 				SetGrid(rowIndex, status.Index, "保存失敗 '" + bmpFilePath + "'");
 			}
+			img.Dispose();
 		}
 
 		// 行に設定されたアクティブウインドウ移動の処理
@@ -1234,7 +1235,10 @@ namespace AutoOperation2 {
 			dst.Dispose();
 
 			// ファイル比較とジャンプ
-			if(ImageCompare(imgFile, imgScreen)) {
+			bool same = ImageCompare(imgFile, imgScreen);
+			imgFile.Dispose();
+			imgScreen.Dispose();
+			if(same) {
 				SetGrid(rowIndex, status.Index, "True");
 				if(jumpTags[1].Length > 0) {
 					return SearchTag(jumpTags[1]);

@@ -68,7 +68,7 @@ namespace AutoOperation2 {
 
 		// IDから座標を取得
 		[DllImport("user32.dll", SetLastError = true)]
-		public static extern long GetWindowRect(IntPtr hWnd, out RECT lpRect);
+		public static extern Int32 GetWindowRect(IntPtr hWnd, out RECT lpRect);
 
 		// マウス位置からウインドウハンドルを取得
 		[DllImport("user32.dll")]

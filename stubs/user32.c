@@ -92,7 +92,7 @@ int32_t GetGUIThreadInfo(uint32_t idThread, GUITHREADINFO *info) {
 	return focus != None;
 }
 
-int64_t GetWindowRect(void *hwnd, RECT *rect) {
+int32_t GetWindowRect(void *hwnd, RECT *rect) {
 	Display *dpy = display();
 	XWindowAttributes attr;
 	Window child;
