@@ -50,8 +50,8 @@ void mouse_event(uint32_t flags, uint32_t dx, uint32_t dy, uint32_t data, uint32
 	if(!dpy) {
 		return;
 	}
-	button(dpy, 1, flags, MOUSEEVENTF_LEFTDOWN, MOUSEEVENTF_LEFTUP);
-	button(dpy, 3, flags, MOUSEEVENTF_RIGHTDOWN, MOUSEEVENTF_RIGHTUP);
+	button(dpy, Button1, flags, MOUSEEVENTF_LEFTDOWN, MOUSEEVENTF_LEFTUP);
+	button(dpy, Button3, flags, MOUSEEVENTF_RIGHTDOWN, MOUSEEVENTF_RIGHTUP);
 	XFlush(dpy);
 }
 
